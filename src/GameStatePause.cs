@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameStatePause : BaseGameState
+{
+    public GameStatePause()
+    {
+        state = GameStateEnum.Over;
+    }
+}
