@@ -9,6 +9,7 @@ public class GameLogic : MonoBehaviour
 
 	private void Start()
     {
+        ZalvaLor.UI.MUJIUIBind.Bind();
         GameStaticDataManager.LoadData();
         GamePoolManager.LoadAllPrefabs();
         Singleton<GamePlayerPrefsManager>.Instance.Init();

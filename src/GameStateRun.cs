@@ -52,7 +52,7 @@ public class GameStateRun : BaseGameState
             Singletion<GameManager>.Instance.isDeath = true;
             Singletion<GameManager>.Instance.isCombo = false;
             Singletion<GameManager>.Instance.comboCount = 0;
-            Singletion<GameEntityManager>.Instance.CameraCtrl.SetState(CameraState.Death);
+            Singletion<GameEntityManager>.Instance.CameraCtrl.SetState((int)CameraState.Death);
             return;
         }
         //  分数增加
@@ -93,7 +93,7 @@ public class GameStateRun : BaseGameState
             }
             Singletion<GameManager>.Instance.SetStageInfo(createZombieDataBase);
             Singletion<GameEntityManager>.Instance.CreateMonster(createZombieDataBase.Num , createZombieDataBase.Zombie);
-            Singleton<SoundManage>.Instance.PlayMusic(SoundManage.NextState);
+            Singleton<SoundManage>.Instance.PlayMusic(Singleton<SoundManage>.Instance.GetAudioClipBaseIndex(SoundManage.NextState));
         }
 
     }

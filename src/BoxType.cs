@@ -1,0 +1,6 @@
+public enum BoxType
+{
+    Role,
+    Ground,
+    Gold
+}

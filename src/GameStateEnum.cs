@@ -1,0 +1,6 @@
+public enum GameStateEnum
+{
+    Start,
+    Run,
+    Over
+}

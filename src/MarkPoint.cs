@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks where a Long monster grows its thrower.
+/// </summary>
+public class MarkPoint : MonoBehaviour
+{
+}

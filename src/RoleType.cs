@@ -1,0 +1,6 @@
+public enum RoleType
+{
+    None,
+    Player,
+    Monster
+}

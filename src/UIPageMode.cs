@@ -1,0 +1,6 @@
+public enum UIPageMode
+{
+    DoNothing,
+    HideOther,
+    NeedBack
+}
