@@ -47,6 +47,7 @@ public class GameStateOver : BaseGameState
                     detected = operationScores[i];
                 }
             }
+            if (isFirst) UIManager.Instance.ShowPage<UIGameEvaluate>();
         });
     }
     public override void ExitState()

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Daily sign-in page. data holds the player's sign-in day count, and (int)data % 7 picks the slot
-/// in the week.
+/// Daily sign-in page. data holds the player's sign-in day count, and ((int)data - 1) % 7 + 1 picks
+/// the slot in the week, so day 7 is slot 7 and day 8 starts a new week at slot 1.
 /// </summary>
 public class UIGameDailyReward : BaseUIPage
 {
@@ -60,7 +60,7 @@ public class UIGameDailyReward : BaseUIPage
         }
         // Marks the days before today as claimed. For example, data 9 gives curDay 2, so only day
         // 1 shows its image.
-        int curDay = ((int)data) % 7;
+        int curDay = ((int)data - 1) % 7 + 1;
         for (int i = 1; i < curDay; i++)
         {
             dayDic[i].Find("Static_Image").SetActive(true);
@@ -80,7 +80,7 @@ public class UIGameDailyReward : BaseUIPage
     /// </summary>
     private void SetDailySucceed(int _dCount)
     {
-        int curDay = ((int)data) % 7;
+        int curDay = ((int)data - 1) % 7 + 1;
         dayDic[curDay].Find("Static_Image").SetActive(true);
         string saveTime = string.Empty;
         int curDay_ = 0;

@@ -68,6 +68,7 @@ public class UIGameStart : BaseUIPage
 		shopBtn.onClick.AddListener(() =>
 		{
             TestExtend.PlayAudio(shopBtn);
+            UIManager.Instance.ShowPage<UIGameShop>();
         });
 
         playBtn = transform.Find("Button_Start").GetComponent<Button>();

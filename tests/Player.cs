@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using LitJson;
 
 // Runs the player example as a user would: a new process on a data folder, a command script on
@@ -46,9 +47,10 @@ public static class Player
         File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), JsonMapper.ToJson(new JsonData { ["SaveData"] = json }));
     }
 
-    // The part of the output after the last line that starts with marker.
-    public static string After(string output, string marker)
+    // What the nth run of that command printed, up to the next command.
+    public static string Part(string output, string command, int nth = 0)
     {
-        return output.Substring(output.LastIndexOf(marker, StringComparison.Ordinal));
+        string[] parts = output.Split("> ");
+        return parts.Where(p => p.StartsWith(command + "\n")).ElementAt(nth);
     }
 }

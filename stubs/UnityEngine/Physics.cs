@@ -1,6 +1,7 @@
 // Stand-in for Unity's trigger physics: each enabled collider is an upright cylinder (capsule,
 // sphere) or an axis-aligned box; pairs that begin, go on or stop overlapping get
-// OnTriggerEnter/Stay/Exit. No forces, no collisions, and ray casts hit nothing.
+// OnTriggerEnter/Stay/Exit (no Exit for a collider that was disabled or deactivated). No forces,
+// no collisions, and ray casts hit nothing.
 using System;
 using System.Collections.Generic;
 
@@ -83,7 +84,7 @@ namespace UnityEngine
             foreach ((Collider a, Collider b) in now)
                 Send(a, b, touching.Contains((a, b)) || touching.Contains((b, a)) ? "OnTriggerStay" : "OnTriggerEnter");
             foreach ((Collider a, Collider b) in touching)
-                if (!now.Contains((a, b)) && !now.Contains((b, a)) && a != null && b != null) Send(a, b, "OnTriggerExit");
+                if (!now.Contains((a, b)) && !now.Contains((b, a)) && a.IsLive() && b.IsLive() && a.enabled && b.enabled) Send(a, b, "OnTriggerExit");
             touching = now;
         }
 
