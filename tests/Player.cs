@@ -47,6 +47,15 @@ public static class Player
         File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), JsonMapper.ToJson(new JsonData { ["SaveData"] = json }));
     }
 
+    // A returning player, last signed in daysAgo days ago, with more saved keys in extra.
+    public static string Returning(string extra = "", int daysAgo = 0, int signIns = 1)
+    {
+        string data = NewData();
+        Save(data, "{\"FirstLogin\":0,\"SignInData\":{\"SignInTime\":\"" + DateTime.Now.AddDays(-daysAgo).ToString()
+            + "\",\"SignInCount\":" + signIns + "}" + (extra == "" ? "" : "," + extra) + "}");
+        return data;
+    }
+
     // What the nth run of that command printed, up to the next command.
     public static string Part(string output, string command, int nth = 0)
     {
