@@ -2,6 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Text.RegularExpressions;
 using LitJson;
 
 // Runs the player example as a user would: a new process on a data folder, a command script on
@@ -17,22 +21,18 @@ public static class Player
 
     public static string Play(string data, string script, int seed = 1)
     {
-        ProcessStartInfo info = new ProcessStartInfo("dotnet")
+        using (Session game = new Session(data, seed))
         {
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-            UseShellExecute = false,
-        };
-        foreach (string arg in new[] { typeof(Program).Assembly.Location, "--data", data, "--seed", seed.ToString() })
-            info.ArgumentList.Add(arg);
-        using (Process process = Process.Start(info))
-        {
-            process.StandardInput.Write(script.Replace("; ", "\n") + "\nquit\n");
-            process.StandardInput.Close();
-            string output = process.StandardOutput.ReadToEnd();
-            process.WaitForExit();
-            return output;
+            return game.Send(script);
         }
+    }
+
+    // Where each object of that name stands in what `world` printed, as x and z.
+    public static List<(float x, float z)> Positions(string world, string name)
+    {
+        return Regex.Matches(world, "^" + name + @" \((\S+), \S+, (\S+)\)$", RegexOptions.Multiline)
+            .Select(m => (float.Parse(m.Groups[1].Value.TrimEnd(','), CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)))
+            .ToList();
     }
 
     // The saved game, as GamePlayerPrefsManager keeps it.
@@ -61,5 +61,43 @@ public static class Player
     {
         string[] parts = output.Split("> ");
         return parts.Where(p => p.StartsWith(command + "\n")).ElementAt(nth);
+    }
+}
+
+// One run of the player example that takes commands while it runs.
+public sealed class Session : IDisposable
+{
+    private readonly Process process;
+
+    public Session(string data, int seed = 1)
+    {
+        ProcessStartInfo info = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+        };
+        foreach (string arg in new[] { typeof(Program).Assembly.Location, "--data", data, "--seed", seed.ToString() })
+            info.ArgumentList.Add(arg);
+        process = Process.Start(info);
+    }
+
+    // Runs the commands ("; " between them) and hands back what they printed.
+    public string Send(string script)
+    {
+        process.StandardInput.Write(script.Replace("; ", "\n") + "\nframes 0\n");
+        process.StandardInput.Flush();
+        StringBuilder output = new StringBuilder();
+        string line;
+        while ((line = process.StandardOutput.ReadLine()) != null && line != "> frames 0")
+            output.Append(line).Append('\n');
+        return output.ToString();
+    }
+
+    public void Dispose()
+    {
+        process.StandardInput.Close();
+        process.WaitForExit();
+        process.Dispose();
     }
 }
