@@ -27,11 +27,26 @@ public static class Player
         }
     }
 
+    // Runs step until what it printed holds text, at most tries times; hands back that last output.
+    public static string Until(Session game, string step, string text, int tries = 100)
+    {
+        string output = game.Send(step);
+        for (int i = 1; i < tries && !output.Contains(text); i++) output = game.Send(step);
+        Xunit.Assert.Contains(text, output);
+        return output;
+    }
+
     // Where each object of that name stands in what `world` printed, as x and z.
     public static List<(float x, float z)> Positions(string world, string name)
     {
-        return Regex.Matches(world, "^" + name + @" \((\S+), \S+, (\S+)\)$", RegexOptions.Multiline)
-            .Select(m => (float.Parse(m.Groups[1].Value.TrimEnd(','), CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)))
+        return Points(world, name).Select(p => (p.x, p.z)).ToList();
+    }
+
+    public static List<(float x, float y, float z)> Points(string world, string name)
+    {
+        Func<Group, float> number = g => float.Parse(g.Value, CultureInfo.InvariantCulture);
+        return Regex.Matches(world, "^" + name + @" \((\S+), (\S+), (\S+)\)$", RegexOptions.Multiline)
+            .Select(m => (number(m.Groups[1]), number(m.Groups[2]), number(m.Groups[3])))
             .ToList();
     }
 

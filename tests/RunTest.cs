@@ -28,4 +28,48 @@ public class RunTest
         }
         Assert.Equal(1, (int)Player.Saved(data)["PlayerToken"]);
     }
+
+    [Fact]
+    public void KeysAndScreenHalvesTurnThePlayerInTapModeAndTheJoystickSetsItsHeading()
+    {
+        foreach ((string key, string otherHalf, int side) in new[] { ("LeftArrow", "1000", -1), ("RightArrow", "100", 1) })
+        {
+            using (Session game = new Session(Player.Returning()))
+            {
+                game.Send("click Button_Start; hold " + key + " 25; frames 50");
+                float turned = Player.Positions(game.Send("world"), "Role01")[0].x;
+                Assert.True(turned * side > 3);
+                game.Send("touch " + otherHalf + " 1000 50; frames 50");
+                Assert.True((Player.Positions(game.Send("world"), "Role01")[0].x - turned) * side < -3);
+            }
+        }
+        using (Session game = new Session(Player.Returning("\"OperationModel\":1")))
+        {
+            game.Send("click Button_Start; drag TouchPanel -100 0; frames 100");
+            Assert.True(Player.Positions(game.Send("world"), "Role01")[0].x < -5);
+        }
+    }
+
+    [Fact]
+    public void PauseStopsTheRunAndContinueCountsThreeTwoOneBeforePlayGoesOn()
+    {
+        using (Session game = new Session(Player.Returning()))
+        {
+            game.Send("click Button_Start; frames 50");
+            string paused = game.Send("click Button_Pause; screen; world; frames 100; world");
+            Assert.Contains("UIGameRun/Pause/Button_Continue [button]", paused);
+            Assert.Equal(Player.Points(Player.Part(paused, "world"), "Zombie01"), Player.Points(Player.Part(paused, "world", 1), "Zombie01"));
+            string counting = game.Send("click Button_Continue; frames 1; screen; frames 50; screen; frames 50; screen; frames 50; screen; world");
+            Assert.Contains("Text_Countdown \"3\"", Player.Part(counting, "screen"));
+            Assert.Contains("Text_Countdown \"2\"", Player.Part(counting, "screen", 1));
+            Assert.Contains("Text_Countdown \"1\"", Player.Part(counting, "screen", 2));
+            Assert.Contains("UIGameRun/Button_Pause [button]", Player.Part(counting, "screen", 3));
+            Assert.Matches("Text_Score \"(9|10)\"", Player.Part(counting, "screen", 3));
+            string back = game.Send("frames 50; screen; pause; resume; screen; frames 150; frames 50; screen");
+            Assert.Matches("Text_Score \"(19|20)\"", Player.Part(back, "screen"));
+            Assert.Contains("PlatformUtil.OnShowAdInterstitial", Player.Part(back, "resume"));
+            Assert.Contains("Text_Countdown \"3\"", Player.Part(back, "screen", 1));
+            Assert.Matches("Text_Score \"(29|30)\"", Player.Part(back, "screen", 2));
+        }
+    }
 }
