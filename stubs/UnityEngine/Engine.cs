@@ -108,15 +108,11 @@ namespace UnityEngine
 
     public class AudioClip : Object { }
 
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; name = "Texture2D " + width + "x" + height; }
+        public Texture2D(int width, int height) { name = "Texture2D " + width + "x" + height; }
         // Nothing is rendered here, so the pixels read are blank.
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
@@ -160,17 +156,17 @@ namespace UnityEngine
         public Camera worldCamera;
     }
 
+    // Plays no animation.
     public class Animator : Behaviour
     {
-        public string lastTrigger;
-        public void SetTrigger(string name) { lastTrigger = name; }
+        public void SetTrigger(string name) { }
     }
 
+    // Shows no particles.
     public class ParticleSystem : Component
     {
-        public bool isPlaying = true;
-        public void Play() { isPlaying = true; }
-        public void Pause() { isPlaying = false; }
+        public void Play() { }
+        public void Pause() { }
     }
 
     // Plays nothing; starting and stopping a looped clip is logged.
