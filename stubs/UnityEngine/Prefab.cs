@@ -67,8 +67,8 @@ namespace UnityEngine
 
         private static object Value(Type type, string text)
         {
-            float[] n = text.Split(',').Select(s => type == typeof(string) ? 0 : float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
             if (type == typeof(string)) return text;
+            float[] n = text.Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
             if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
             if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
             if (type == typeof(bool)) return n[0] != 0;
