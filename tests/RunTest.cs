@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class RunTest
@@ -65,8 +66,11 @@ public class RunTest
             Assert.Contains("Text_Countdown \"1\"", Player.Part(counting, "screen", 2));
             Assert.Contains("UIGameRun/Button_Pause [button]", Player.Part(counting, "screen", 3));
             Assert.Matches("Text_Score \"(9|10)\"", Player.Part(counting, "screen", 3));
-            string back = game.Send("frames 50; screen; pause; resume; screen; frames 150; frames 50; screen");
+            string back = game.Send("frames 50; screen; world; pause; frames 100; world; resume; screen; frames 150; frames 50; screen");
             Assert.Matches("Text_Score \"(19|20)\"", Player.Part(back, "screen"));
+            Assert.NotEmpty(Player.Points(Player.Part(back, "world"), "Zombie01"));
+            Assert.Equal(Player.Points(Player.Part(back, "world"), "Zombie01"), Player.Points(Player.Part(back, "world", 1), "Zombie01"));
+            Assert.Equal(Regex.Match(Player.Part(back, "screen"), "Text_Score .*").Value, Regex.Match(Player.Part(back, "screen", 1), "Text_Score .*").Value);
             Assert.Contains("PlatformUtil.OnShowAdInterstitial", Player.Part(back, "resume"));
             Assert.Contains("Text_Countdown \"3\"", Player.Part(back, "screen", 1));
             Assert.Matches("Text_Score \"(29|30)\"", Player.Part(back, "screen", 2));

@@ -32,9 +32,12 @@ public static class Program
         UnityPlayer.Frame();
     }
 
+    // In the background, as on a phone, the player runs no frames.
+    private static bool background;
+
     private static void Frames(int count)
     {
-        for (int i = 0; i < count; i++) UnityPlayer.Frame();
+        for (int i = 0; i < count && !background; i++) UnityPlayer.Frame();
     }
 
     private static void Run(string[] words)
@@ -61,8 +64,8 @@ public static class Program
                 Frames(int.Parse(words[3]));
                 UnityPlayer.SetMouse(false, Vector3.zero);
                 break;
-            case "pause": UnityPlayer.ApplicationPause(true); break;
-            case "resume": UnityPlayer.ApplicationPause(false); break;
+            case "pause": background = true; UnityPlayer.ApplicationPause(true); break;
+            case "resume": background = false; UnityPlayer.ApplicationPause(false); break;
             case "screen": Screen(); break;
             case "world": World(); break;
             default: Console.WriteLine("unknown command: " + words[0]); break;

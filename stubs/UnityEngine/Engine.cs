@@ -177,6 +177,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; Debug.Log("AudioSource: play " + (clip == null ? "nothing" : clip.name)); }
         public void Stop() { if (isPlaying) Debug.Log("AudioSource: stop " + (clip == null ? "nothing" : clip.name)); isPlaying = false; }
-        public void PlayOneShot(AudioClip oneShot) { }
+        public void PlayOneShot(AudioClip oneShot) { Debug.Log("AudioSource: play once " + (oneShot == null ? "nothing" : oneShot.name)); }
     }
 }
