@@ -32,7 +32,7 @@ public class GameStateStart : BaseGameState
         //  如果获取到上次时间
         if (_signinTime != string.Empty)
         {
-            System.DateTime playerTime = System.Convert.ToDateTime(_signinTime);
+            System.DateTime playerTime = System.Convert.ToDateTime(_signinTime, System.Globalization.CultureInfo.InvariantCulture);
             System.TimeSpan span = curTime - playerTime;
             double days = span.TotalDays;
             if (days < 1 && !GameLogic.isDebug)
@@ -89,7 +89,7 @@ public class GameStateStart : BaseGameState
         }
         else
         {
-            System.DateTime playerTime = System.Convert.ToDateTime(_signinTime);
+            System.DateTime playerTime = System.Convert.ToDateTime(_signinTime, System.Globalization.CultureInfo.InvariantCulture);
             System.TimeSpan span = curTime - playerTime;
             double days = span.TotalDays;
             if (days >= 1)
@@ -120,7 +120,7 @@ public class GameStateStart : BaseGameState
         }
         else
         {
-            System.DateTime playerTime = System.Convert.ToDateTime(_signinTime);
+            System.DateTime playerTime = System.Convert.ToDateTime(_signinTime, System.Globalization.CultureInfo.InvariantCulture);
             System.TimeSpan span = curTime - playerTime;
             int days = span.Days;
             if (days > 1)

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -91,7 +92,7 @@ public class UIGameDailyReward : BaseUIPage
         {
             return;
         }
-        Singleton<GamePlayerPrefsManager>.Instance.SaveSignInData(DateTime.Now.ToString(), (int)data);
+        Singleton<GamePlayerPrefsManager>.Instance.SaveSignInData(DateTime.Now.ToString(CultureInfo.InvariantCulture), (int)data);
         // The old balance is kept so the coin counter can count up from it to the new total.
         int curToken = GameData.GameToken;
         GameData.GameToken += GameStaticDataManager.GetDailyRewardBaseDays(curDay).GetGoldCoins * _dCount;

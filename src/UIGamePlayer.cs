@@ -1,5 +1,6 @@
 using DG.Tweening;
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -56,7 +57,7 @@ public class UIGamePlayer : BaseUIPage
             watchBtn.PlayAudio();
             // The time is saved before the ad is shown, so the cooldown starts on the press
             // whatever the ad's outcome.
-            Singleton<GamePlayerPrefsManager>.Instance.SaveData("TokenReward", DateTime.Now.ToString());
+            Singleton<GamePlayerPrefsManager>.Instance.SaveData("TokenReward", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 
             receivedPanel.SetActive(true);
             watchBtn.SetActive(false);
@@ -198,7 +199,7 @@ public class UIGamePlayer : BaseUIPage
         }
         else
         {
-            DateTime saveTime = Convert.ToDateTime(getSaveTime);
+            DateTime saveTime = Convert.ToDateTime(getSaveTime, CultureInfo.InvariantCulture);
             TimeSpan ts = curDateTime - saveTime;
             double hour = ts.TotalHours;
             // After 8 hours the button comes back. Otherwise, 3 hours elapsed leaves 18000 s,

@@ -6,7 +6,7 @@ public class DailyRewardTest
     public void GetCountsTheCoinsUpSavesTheSignInAndClosesThePageAfterASecond()
     {
         string data = Player.NewData();
-        string output = Player.Play(data, "click Button_Get; frames 15; screen; frames 45; screen");
+        string output = Player.Play(data, "click Button_Get; frames 15; screen; frames 45; screen", language: "de_DE.UTF-8");
         string counting = Player.Part(output, "screen");
         Assert.Contains("UIGameDailyReward/Content/Day1/Static_Image", counting);
         Assert.Matches("UIGameStart/GoldPanel/Text_Money \"[1-9]\"", counting);
@@ -15,6 +15,10 @@ public class DailyRewardTest
         Assert.Contains("UIGameStart/GoldPanel/Text_Money \"10\"", closed);
         Assert.Equal(10, (int)Player.Saved(data)["PlayerToken"]);
         Assert.Equal(1, (int)Player.Saved(data)["SignInData"]["SignInCount"]);
+        // Signed in in German, started again in the machine's own language: no reward page today.
+        string again = Player.Play(data, "screen");
+        Assert.Contains("UIGameStart/Button_Start [button]", again);
+        Assert.DoesNotContain("UIGameDailyReward", again);
     }
 
     [Fact]

@@ -19,9 +19,9 @@ public static class Player
         return dir;
     }
 
-    public static string Play(string data, string script, int seed = 1)
+    public static string Play(string data, string script, int seed = 1, string language = null)
     {
-        using (Session game = new Session(data, seed))
+        using (Session game = new Session(data, seed, language))
         {
             return game.Send(script);
         }
@@ -66,7 +66,7 @@ public static class Player
     public static string Returning(string extra = "", int daysAgo = 0, int signIns = 1)
     {
         string data = NewData();
-        Save(data, "{\"FirstLogin\":0,\"SignInData\":{\"SignInTime\":\"" + DateTime.Now.AddDays(-daysAgo).ToString()
+        Save(data, "{\"FirstLogin\":0,\"SignInData\":{\"SignInTime\":\"" + DateTime.Now.AddDays(-daysAgo).ToString(CultureInfo.InvariantCulture)
             + "\",\"SignInCount\":" + signIns + "}" + (extra == "" ? "" : "," + extra) + "}");
         return data;
     }
@@ -84,7 +84,8 @@ public sealed class Session : IDisposable
 {
     private readonly Process process;
 
-    public Session(string data, int seed = 1)
+    // language, when given, is the phone's (LANG), as in de_DE.UTF-8.
+    public Session(string data, int seed = 1, string language = null)
     {
         ProcessStartInfo info = new ProcessStartInfo("dotnet")
         {
@@ -92,6 +93,7 @@ public sealed class Session : IDisposable
             RedirectStandardOutput = true,
             UseShellExecute = false,
         };
+        if (language != null) info.Environment["LANG"] = language;
         foreach (string arg in new[] { typeof(Program).Assembly.Location, "--data", data, "--seed", seed.ToString() })
             info.ArgumentList.Add(arg);
         process = Process.Start(info);

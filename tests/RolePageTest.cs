@@ -52,7 +52,7 @@ public class RolePageTest
     public void GiveMoneyAddsTheAdRewardAndCountsEightHoursDownAcrossReopening()
     {
         string data = Player.Returning("\"PlayerToken\":10");
-        string output = Player.Play(data, "click Button_Player; click Button_GiveMoney; frames 60; screen; click UIGamePlayer/Button_Black; screen; click Button_Player; frames 50; screen");
+        string output = Player.Play(data, "click Button_Player; click Button_GiveMoney; frames 60; screen; click UIGamePlayer/Button_Black; screen; click Button_Player; frames 50; screen", language: "de_DE.UTF-8");
         Assert.Contains("PlatformUtil.OnShowAdRewarded TokenReward", output);
         Assert.Contains("UIGamePlayer/GoldPanel/Text_Money \"60\"", Player.Part(output, "screen"));
         Assert.Contains("UIGamePlayer/Image_Received/Text_Time \"07:59:5", Player.Part(output, "screen"));
@@ -61,5 +61,7 @@ public class RolePageTest
         Assert.Contains("UIGamePlayer/Image_Received/Text_Time \"07:5", Player.Part(output, "screen", 2));
         Assert.Equal(60, (int)Player.Saved(data)["PlayerToken"]);
         Assert.True(Player.Saved(data).Keys.Contains("TokenReward"));
+        // Saved in German, read back in the machine's own language.
+        Assert.Contains("UIGamePlayer/Image_Received/Text_Time \"07:5", Player.Play(data, "click Button_Player; frames 5; screen"));
     }
 }

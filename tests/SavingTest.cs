@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 public class SavingTest
@@ -7,7 +8,7 @@ public class SavingTest
     public void SavedProgressReadsBackAndMissingKeysTakeTheirDefaults()
     {
         string data = Player.Returning("\"PlayerScore\":300,\"PlayerToken\":40,\"PlayerRole\":2,\"PlayerRoles\":[1,2],\"TokenReward\":\""
-            + DateTime.Now.AddHours(-1).ToString() + "\"");
+            + DateTime.Now.AddHours(-1).ToString(CultureInfo.InvariantCulture) + "\"");
         string output = Player.Play(data, "screen; click Button_Player; screen");
         Assert.Contains("PlatformUtil.OnUploadScore 300", output);
         Assert.Contains("UIGameStart/GoldPanel/Text_Money \"40\"", Player.Part(output, "screen"));
