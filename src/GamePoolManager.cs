@@ -249,7 +249,7 @@ public class GamePoolManager
             path_Resources = GameStaticDataManager.effectDataDic[key_arr].Resource;
             go = Resources.Load<GameObject>(string.Format("{0}/{1}", path_Prefabs, path_Resources));
             effectPreList.Add(go);
-            EffectPoolDic.Add(key_arr, GeneratePool(go, Effect_Init_Size, Effect_Realloc_Size, Zombie_Max_Size));
+            EffectPoolDic.Add(key_arr, GeneratePool(go, Effect_Init_Size, Effect_Realloc_Size, Effect_Max_Size));
         }
     }
     public static GameObject CreateEffect(int _id, Transform _parent)

@@ -62,6 +62,7 @@ public class GoldCtrl : CollisionGoCtrl
 
 	protected override void OnDestroy ()
 	{
+		RemoveComponent<BoxTriggerComponent>();
 		GamePoolManager.RecoverGold(gameobject);
 	}
 

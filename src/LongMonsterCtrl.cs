@@ -8,7 +8,7 @@ public class LongMonsterCtrl : MonsterCtrl
 	public LongMonsterCtrl(GameObject _go,ZombieData _data)
 		:base(_go,_data)
 	{
-		mp = transform.GetComponentInChildren<MarkPoint> ();
+		mp = transform.GetComponentInChildren<MarkPoint> (true);
 		SetEffect ();
 	}
 

@@ -548,6 +548,11 @@ public class MonsterCtrl : RoleCtrl
 
     protected virtual void SetEffect()
     {
+        // Type 3 keeps its fixed effect.
+        if (zombieType == 3)
+        {
+            return;
+        }
         RecoverEffect();
         // Effects 1 to 3 show three or more, two or one life left; at zero or less no effect is
         // shown.

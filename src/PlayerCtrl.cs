@@ -125,6 +125,7 @@ public class PlayerCtrl : RoleCtrl
                 if (effect != null)
                 {
                     GamePoolManager.RecoverEffect(effectId, effect);
+                    effect = null;
                 }
                 VigilanceFade(0, 0, true);
                 invincible.SetActive(false);
@@ -346,10 +347,10 @@ public class PlayerCtrl : RoleCtrl
         {
             return;
         }
-        // An unfinished previous fade is paused so it does not fight the new one.
+        // An unfinished previous fade is killed so it does not fight the new one.
         if (!tweener.IsComplete())
         {
-            tweener.TogglePause();
+            tweener.Kill();
         }
     }
 

@@ -205,7 +205,7 @@ public class UIGameStart : BaseUIPage
         {
             tempRoleDatas.Sort((itemA, itemB) =>
             {
-                return itemA.Price > itemB.Price ? 1 : -1;
+                return itemA.Price.CompareTo(itemB.Price);
             });
 
             curTipsRole = tempRoleDatas[0].Index;
@@ -226,7 +226,7 @@ public class UIGameStart : BaseUIPage
                 tempRoleDatas.Sort((itemA, itemB) =>
                 {
                     // This ordering puts the highest price first, unlike the first branch.
-                    return itemA.Price <= itemB.Price ? 1 : -1;
+                    return itemB.Price.CompareTo(itemA.Price);
                 });
 
                 curTipsRole = tempRoleDatas[0].Index;

@@ -31,6 +31,33 @@ public class RunTest
     }
 
     [Fact]
+    public void ACoinThatThePoolHandsOutAgainCountsOnce()
+    {
+        using (Session game = new Session(Player.Returning("\"PlayerRole\":2,\"PlayerRoles\":[1,2]")))
+        {
+            (float x, float z) before = Player.Positions(game.Send("click Button_Start; frames 2; world"), "Role02")[0];
+            int coins = 0;
+            for (int i = 0; i < 300 && coins < 6; i++)
+            {
+                string seen = game.Send("frames 2; world; screen");
+                (float x, float z) me = Player.Positions(seen, "Role02")[0];
+                foreach ((float x, float z) coin in Player.Positions(seen, "Gold").OrderBy(c => Math.Pow(c.x - me.x, 2) + Math.Pow(c.z - me.z, 2)).Take(1))
+                {
+                    double turn = (Math.Atan2(coin.x - me.x, coin.z - me.z) - Math.Atan2(me.x - before.x, me.z - before.z)) * 180 / Math.PI;
+                    turn = (turn + 540) % 360 - 180;
+                    // A held key turns the Sprinter 4 degrees a frame.
+                    if (Math.Abs(turn) >= 2) game.Send((turn > 0 ? "hold RightArrow " : "hold LeftArrow ") + Math.Round(Math.Abs(turn) / 4));
+                }
+                before = me;
+                int now = int.Parse(Regex.Match(seen, "Text_Money \"(\\d+)\"").Groups[1].Value);
+                Assert.InRange(now - coins, 0, 1);
+                coins = now;
+            }
+            Assert.Equal(6, coins);
+        }
+    }
+
+    [Fact]
     public void KeysAndScreenHalvesTurnThePlayerInTapModeAndTheJoystickSetsItsHeading()
     {
         foreach ((string key, string otherHalf, int side) in new[] { ("LeftArrow", "1000", -1), ("RightArrow", "100", 1) })

@@ -1,5 +1,6 @@
 // Stand-in for DOTween: DOFade, DOScale, DOLocalMove and DOLocalMoveX return a Tweener that a
-// hidden behaviour advances each frame; a tween of duration 0 ends on the next frame.
+// hidden behaviour advances each frame until it ends or is killed; a tween of duration 0 ends on
+// the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,17 +16,16 @@ namespace DG.Tweening
         internal UnityEngine.Object target;
         internal Action<float> apply;
         internal float duration, elapsed;
-        private bool paused, complete;
+        private bool complete, killed;
 
         public bool IsComplete() { return complete; }
-        public void TogglePause() { paused = !paused; }
+        public void Kill() { killed = true; }
         public Tweener OnComplete(TweenCallback action) { onComplete = action; return this; }
 
-        // Returns false once the tween has ended or its target is gone.
+        // Returns false once the tween has ended, was killed or its target is gone.
         internal bool Step(float deltaTime)
         {
-            if (target == null) return false;
-            if (paused) return true;
+            if (target == null || killed) return false;
             elapsed += deltaTime;
             float t = duration <= 0 ? 1 : Mathf.Clamp01(elapsed / duration);
             apply(t);

@@ -142,13 +142,15 @@ namespace UnityEngine
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
         // Searches this object and all its descendants, active or not.
-        public T GetComponentInChildren<T>()
+        // As in Unity, only active objects are searched unless includeInactive is set.
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
+            if (!includeInactive && !activeInHierarchy) return default(T);
             T found = GetComponent<T>();
             if (found != null) return found;
             foreach (Transform child in transform.children)
             {
-                found = child.gameObject.GetComponentInChildren<T>();
+                found = child.gameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
             return default(T);
@@ -175,7 +177,7 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
 
         // Called on a component copied by Instantiate, so that it shares no events with its source.
         internal protected virtual void OnCloned() { }
