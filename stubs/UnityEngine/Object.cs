@@ -141,8 +141,8 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        // Searches this object and all its descendants, active or not.
-        // As in Unity, only active objects are searched unless includeInactive is set.
+        // Searches this object and all its descendants; as in Unity, only active ones unless
+        // includeInactive is set.
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             if (!includeInactive && !activeInHierarchy) return default(T);
