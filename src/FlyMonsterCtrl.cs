@@ -70,10 +70,10 @@ public class FlyMonsterCtrl : MonsterCtrl
 		if(isDeath)
 			return;
 
-		Vector3 dvalue = targetPos - curPos;
-		Vector3 cvalue = transform.forward;
-		float angle = Vector3.Dot(cvalue.normalized,dvalue.normalized);
-		Vector3 dres = Vector3.Cross (cvalue, dvalue);
+		Vector3 dirNormal = targetPos - curPos;
+		Vector3 forward = transform.forward;
+		float dot = Vector3.Dot(forward.normalized,dirNormal.normalized);
+		Vector3 cross = Vector3.Cross (forward, dirNormal);
 		if(!isCollisonDeviation)
 		{
 			// Far monsters get the high speeds, those closer than 7 units the low ones; speeds are

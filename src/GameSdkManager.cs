@@ -21,8 +21,8 @@ public class GameSdkManager : Singleton<GameSdkManager>
             {
                 return;
             }
-            int detected =int.Parse(str[1]);
-            if (detected ==0)
+            int rewarded =int.Parse(str[1]);
+            if (rewarded ==0)
             {
                 return;
             }

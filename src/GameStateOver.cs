@@ -11,18 +11,18 @@ public class GameStateOver : BaseGameState
     public override void EnterState()
     {
         bool isFirst = false;
-        int detected1 = 0;
+        int level = 0;
         for (int i = 0; i <= 1000; i++)
         {
             if (IsFirstScore(i * 50))
             {
                 isFirst = true;
-                detected1 = i;
+                level = i;
             }
         }
         if (isFirst)
         {
-            PlatformUtil.Instance().OnTDLevel(detected1);
+            PlatformUtil.Instance().OnTDLevel(level);
         }
 
         int lastMaxScore =GameData.MaxGameScore;
@@ -38,13 +38,13 @@ public class GameStateOver : BaseGameState
         timeReckon.StartTimerForSecond(0.5f, () => {
             //	判定解锁成就
             isFirst = false;
-            int detected = 0;
+            int passedScore = 0;
             for (int i = 0; i < operationScores.Length; i++)
             {
                  if (lastMaxScore < operationScores[i] && Singletion<GameManager>.Instance.curScore >= operationScores[i])
                 {
                     isFirst = true;
-                    detected = operationScores[i];
+                    passedScore = operationScores[i];
                 }
             }
             if (isFirst) UIManager.Instance.ShowPage<UIGameEvaluate>();

@@ -13,48 +13,48 @@ public class GoldCtrl : CollisionGoCtrl
 		this.AddTriggerComponent<BoxTriggerComponent> (this, BoxType.Gold, RoleType.None);
 		animator = _go.GetComponent<Animator> ();
 
-		Vector3 skillPos = Vector3.zero;
+		Vector3 pos = Vector3.zero;
 		// Picks one of four edges of a box around the player: 100 units ahead or behind with x in
 		// [-50, 50), or 50 units to either side with z in [-50, 100).
-		int cVal = Random.Range(0,2);
-		int cVal2 = Random.Range (0,2);
+		int randomXZ = Random.Range(0,2);
+		int randomSign = Random.Range (0,2);
 
-		if(cVal < 1)
+		if(randomXZ < 1)
 		{
-			if(cVal2 < 1)
+			if(randomSign < 1)
 			{
-				skillPos = new Vector3 (Random.Range (-50, 50), 0, 100);
+				pos = new Vector3 (Random.Range (-50, 50), 0, 100);
 			}
 			else
 			{
-				skillPos = new Vector3 (Random.Range (-50, 50), 0, -100);
+				pos = new Vector3 (Random.Range (-50, 50), 0, -100);
 			}
 
 		}
 		else
 		{
-			if(cVal2 < 1)
+			if(randomSign < 1)
 			{
-				skillPos = new Vector3 (50, 0, Random.Range (-50, 100));
+				pos = new Vector3 (50, 0, Random.Range (-50, 100));
 			}
 			else
 			{
-				skillPos = new Vector3 (-50, 0, Random.Range (-50, 100));
+				pos = new Vector3 (-50, 0, Random.Range (-50, 100));
 			}
 		}
 
-		transform.position = player.position + skillPos;
+		transform.position = player.position + pos;
 	}
 
 	public override void Update ()
 	{
-		Vector3 vs = transform.position;
-		vs.y = 0f;
-		Vector3 ps = player.position;
-		ps.y = 0f;
+		Vector3 goldPos = transform.position;
+		goldPos.y = 0f;
+		Vector3 playerPos = player.position;
+		playerPos.y = 0f;
 		// Measured on the ground plane only; coins more than 1000 units away are returned to the
 		// pool.
-		if(Vector3.Distance (vs, ps) > 1000)
+		if(Vector3.Distance (goldPos, playerPos) > 1000)
 		{
 			Recovery ();
 		}

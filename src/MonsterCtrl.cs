@@ -91,10 +91,10 @@ public class MonsterCtrl : RoleCtrl
         pursuitTarget = _target;
         Vector3 pos = Vector3.zero;
         int randomXZ = Random.Range(0, 2);
-        int randomXZZ = Random.Range(0, 2);
+        int randomSign = Random.Range(0, 2);
         if (randomXZ < 1)
         {
-            if (randomXZZ < 1)
+            if (randomSign < 1)
             {
                 // Random.Range with ints excludes the upper bound, so X is -50 to 49.
                 pos = new Vector3(Random.Range(-50, 50), Height, 100);
@@ -106,7 +106,7 @@ public class MonsterCtrl : RoleCtrl
         }
         else
         {
-            if (randomXZZ < 1)
+            if (randomSign < 1)
             {
                 pos = new Vector3(50, Height, Random.Range(-50, 100));
             }
