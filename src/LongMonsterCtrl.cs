@@ -16,9 +16,9 @@ public class LongMonsterCtrl : MonsterCtrl
 	{
 		base.SetMonsterInfo (_target);
 
-		// Spawns a thrower monster at the mark point; it relies on type 5 having at least one id
-		// and the created monster being a FightMonsterCtrl.
-		fmc = Singletion<GameEntityManager>.Instance.CreateMonster (GameStaticDataManager.GetZombieIndexsBaseType(5)[0]) as FightMonsterCtrl;
+		// Spawns a thrower monster at the mark point; it relies on the thrower type having at least
+		// one id and the created monster being a FightMonsterCtrl.
+		fmc = Singletion<GameEntityManager>.Instance.CreateMonster (GameStaticDataManager.GetZombieIndexsBaseType((int)ZombieType.Throw)[0]) as FightMonsterCtrl;
 		fmc.SetMonsterInfo (Singletion<GameEntityManager>.Instance.playerCtrl.transform,mp.transform.position,this);
 		mp.gameObject.SetActive (false);
 		fmc.gameobject.GetComponentInChildren<Animator> ().enabled = true;
@@ -50,7 +50,7 @@ public class LongMonsterCtrl : MonsterCtrl
 			// The monster may have died while the tween was running.
 			if(isDeath)
 				return;
-			fmc = Singletion<GameEntityManager>.Instance.CreateMonster (GameStaticDataManager.GetZombieIndexsBaseType(5)[0]) as FightMonsterCtrl;
+			fmc = Singletion<GameEntityManager>.Instance.CreateMonster (GameStaticDataManager.GetZombieIndexsBaseType((int)ZombieType.Throw)[0]) as FightMonsterCtrl;
 			fmc.SetMonsterInfo (Singletion<GameEntityManager>.Instance.playerCtrl.transform,mp.transform.position,this);
 			mp.gameObject.SetActive (false);
 		};

@@ -68,13 +68,13 @@ public class MonsterCtrl : RoleCtrl
         // Assumes the prefab collider is a CapsuleCollider; the radius scales the separation push.
         radius = (collider as CapsuleCollider).radius;
 
-        // Types 1, 2 and 4 show the life-based damage effect; type 3 gets its own fixed effect at
-        // a set offset.
-        if (zombieType == 1 || zombieType == 2 || zombieType == 4)
+        // Primary, Intermediate and Long monsters show the life-based damage effect; a flyer gets
+        // its own fixed effect at a set offset.
+        if (zombieType == (int)ZombieType.Primary || zombieType == (int)ZombieType.Intermediate || zombieType == (int)ZombieType.Long)
         {
             SetEffect();
         }
-        else if (zombieType == 3)
+        else if (zombieType == (int)ZombieType.Fly)
         {
             effectId = 5;
             effect = GamePoolManager.CreateEffect(5, transform);
@@ -409,9 +409,9 @@ public class MonsterCtrl : RoleCtrl
                 Singleton<SoundManage>.Instance.PlayMusic(Singleton<SoundManage>.Instance.GetAudioClipBaseIndex(SoundManage.ZombieHit));
             }
         }
-        // Contact with a type 5 pursuer costs no life; any other role does. The cast assumes every
+        // Contact with a thrower costs no life; any other role does. The cast assumes every
         // Monster role has a MonsterCtrl.
-        if (trigger.roleType != RoleType.Monster || (trigger.goCtrl as MonsterCtrl).zombieType != 5)
+        if (trigger.roleType != RoleType.Monster || (trigger.goCtrl as MonsterCtrl).zombieType != (int)ZombieType.Throw)
         {
             // isCollison stays set for 2 seconds, so one contact costs at most one life however
             // long it lasts.
@@ -455,7 +455,7 @@ public class MonsterCtrl : RoleCtrl
                 }
             }
         }
-        if (trigger.roleType != RoleType.Monster || (trigger.goCtrl as MonsterCtrl).zombieType != 5)
+        if (trigger.roleType != RoleType.Monster || (trigger.goCtrl as MonsterCtrl).zombieType != (int)ZombieType.Throw)
         {
             if (!isCollison)
             {
@@ -525,19 +525,19 @@ public class MonsterCtrl : RoleCtrl
                 UIManager.Instance.GetPage<UIGameRun>().SetComboCount();
             }
         }
-        if (zombieType == 1)
+        if (zombieType == (int)ZombieType.Primary)
         {
             Singleton<SoundManage>.Instance.PlayMusic(Singleton<SoundManage>.Instance.GetAudioClipBaseIndex(SoundManage.NormalZombieDeath));
         }
-        else if (zombieType == 2)
+        else if (zombieType == (int)ZombieType.Intermediate)
         {
             Singleton<SoundManage>.Instance.PlayMusic(Singleton<SoundManage>.Instance.GetAudioClipBaseIndex(SoundManage.BigZombieDeath));
         }
-        else if (zombieType == 4)
+        else if (zombieType == (int)ZombieType.Long)
         {
             Singleton<SoundManage>.Instance.PlayMusic(Singleton<SoundManage>.Instance.GetAudioClipBaseIndex(SoundManage.LongZombieDeath));
         }
-        else if (zombieType == 3)
+        else if (zombieType == (int)ZombieType.Fly)
         {
             Singleton<SoundManage>.Instance.PlayMusic(Singleton<SoundManage>.Instance.GetAudioClipBaseIndex(SoundManage.FlyZombieDeath));
         }
@@ -548,8 +548,8 @@ public class MonsterCtrl : RoleCtrl
 
     protected virtual void SetEffect()
     {
-        // Type 3 keeps its fixed effect.
-        if (zombieType == 3)
+        // A flyer keeps its fixed effect.
+        if (zombieType == (int)ZombieType.Fly)
         {
             return;
         }

@@ -73,9 +73,9 @@ public class PlayerCtrl : RoleCtrl
             return;
         }
 
-        // Operation mode 2 turns by a per-frame input that is then cleared; other modes ease
+        // Tap mode (Custom) turns by a per-frame input that is then cleared; other modes ease
         // toward an absolute joystick angle.
-        if (Singletion<GameManager>.Instance.operation == 2)
+        if (Singletion<GameManager>.Instance.operation == (int)OperationModel.Custom)
         {
             transform.Rotate(TurnDirection * turnSpeed * Time.deltaTime);
             TurnDirection = Vector3.zero;
@@ -167,7 +167,7 @@ public class PlayerCtrl : RoleCtrl
                 isAcc = true;
                 Singletion<GameManager>.Instance.isCombo = true;
                 moveSpeed = alarmedSpeed;
-                Singletion<GameEntityManager>.Instance.CameraCtrl.SetState(2);
+                Singletion<GameEntityManager>.Instance.CameraCtrl.SetState((int)CameraState.Combo);
                 UIManager.Instance.GetPage<UIGameRun>().SetAccPanel();
             }
         }
@@ -199,7 +199,7 @@ public class PlayerCtrl : RoleCtrl
                 isAcc = false;
                 Singletion<GameManager>.Instance.isCombo = false;
                 Singletion<GameManager>.Instance.comboCount = 0;
-                Singletion<GameEntityManager>.Instance.CameraCtrl.SetState(1);
+                Singletion<GameEntityManager>.Instance.CameraCtrl.SetState((int)CameraState.Normal);
                 UIManager.Instance.GetPage<UIGameRun>().SetAccPanel();
                 moveSpeed = roleMoveSpeed;
                 animator.SetTrigger("Move1");
@@ -333,7 +333,7 @@ public class PlayerCtrl : RoleCtrl
         Singletion<GameManager>.Instance.energy = 0;
         Singletion<GameManager>.Instance.isCombo = false;
         Singletion<GameManager>.Instance.comboCount = 0;
-        Singletion<GameEntityManager>.Instance.CameraCtrl.SetState(1);
+        Singletion<GameEntityManager>.Instance.CameraCtrl.SetState((int)CameraState.Normal);
         UIManager.Instance.GetPage<UIGameRun>().SetAccPanel();
         energyImage.fillAmount = 0;
         SetEffect();

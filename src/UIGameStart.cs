@@ -97,7 +97,7 @@ public class UIGameStart : BaseUIPage
             if (ischeck)
             {
                 TestExtend.PlayAudio(transform);
-                Singletion<GameManager>.Instance.operation = 2;
+                Singletion<GameManager>.Instance.operation = (int)OperationModel.Custom;
                 Singleton<GamePlayerPrefsManager>.Instance.SaveData("OperationModel", Singletion<GameManager>.Instance.operation);
             }
         });
