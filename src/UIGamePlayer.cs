@@ -30,7 +30,7 @@ public class UIGamePlayer : BaseUIPage
     /// </summary>
     private double surplusTime;
     /// <summary>
-    /// Seconds left on the ad bonus cooldown. The countdown runs only while isUpdateTime is true.
+    /// Whether the ad bonus cooldown counts down; surplusTime holds the seconds left.
     /// </summary>
     private bool isUpdateTime = false;
     public UIGamePlayer() : base(UIPageType.Normal, UIPageMode.HideOther, UIPageCollider.None)
@@ -94,7 +94,7 @@ public class UIGamePlayer : BaseUIPage
             Singletion<GameManager>.Instance.SetCurToken(curToken);
             GameData.roleIndexs.Add(selectIndex);
             Singleton<GamePlayerPrefsManager>.Instance.SaveRolesData(GameData.roleIndexs);
-            PlatformUtil.Instance().OnPurchase(GameStaticDataManager.GetRoleDataBaseIndex(selectIndex).Name, double.Parse(_price.ToString()));
+            PlatformUtil.Instance().OnPurchase(GameStaticDataManager.GetRoleDataBaseIndex(selectIndex).Name, _price);
             SetCurRole();
         });
 

@@ -515,7 +515,7 @@ public class UIGameRun : BaseUIPage {
                 Singletion<GameManager>.Instance.isUpdateToken = false;
             }
             float curToken = Singletion<GameManager>.Instance.curToken;
-            tokenText.text = Mathf.FloorToInt(curToken).ToString(); ;
+            tokenText.text = Mathf.FloorToInt(curToken).ToString();
         }
 
     }

@@ -144,7 +144,7 @@ public class UIGameShop : BaseUIPage {
                 Singletion<GameManager>.Instance.isUpdateToken = false;
             }
             float curToken = Singletion<GameManager>.Instance.curToken;
-            tokenText.text = Mathf.FloorToInt(curToken).ToString(); ;
+            tokenText.text = Mathf.FloorToInt(curToken).ToString();
         }
 
     }
