@@ -116,9 +116,9 @@ public class GameManager : Singletion<GameManager>
         // least 1 in magnitude. Example: a gap of 30 at deltaTime 0.02 gives 0.6, raised to 1; a
         // gap of -100 gives -2.
         interval = (GameData.GameToken - curToken) * Time.deltaTime;
-        int a = interval < 0 ? -1 : 1;
+        int sign = interval < 0 ? -1 : 1;
         interval = Mathf.Abs(interval) < 1 ? 1f : Mathf.Abs(interval);
-        interval *= a;
+        interval *= sign;
         isUpdateToken = true;
     }
 

@@ -84,11 +84,11 @@ public class UIGameDailyReward : BaseUIPage
         int curDay = ((int)data - 1) % 7 + 1;
         dayDic[curDay].Find("Static_Image").SetActive(true);
         string saveTime = string.Empty;
-        int curDay_ = 0;
-        Singleton<GamePlayerPrefsManager>.Instance.GetSignInData(out saveTime, out curDay_);
+        int savedCount = 0;
+        Singleton<GamePlayerPrefsManager>.Instance.GetSignInData(out saveTime, out savedCount);
         // If the saved day already equals data, the reward was granted before. It returns before
         // saving or adding coins, so a repeat press only re-marks the slot.
-        if(curDay_ == (int)data)
+        if(savedCount == (int)data)
         {
             return;
         }
@@ -97,8 +97,8 @@ public class UIGameDailyReward : BaseUIPage
         int curToken = GameData.GameToken;
         GameData.GameToken += GameStaticDataManager.GetDailyRewardBaseDays(curDay).GetGoldCoins * _dCount;
         Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerToken", GameData.GameToken);
-        var teo = Singletion<TimeReckonManager>.Instance.CreateTimeReckon(gameobject);
-        teo.StartTimerForSecond(0.2f, () =>
+        var tokenReckon = Singletion<TimeReckonManager>.Instance.CreateTimeReckon(gameobject);
+        tokenReckon.StartTimerForSecond(0.2f, () =>
         {
             Singletion<GameManager>.Instance.SetCurToken(curToken);
         });
@@ -121,9 +121,9 @@ public class UIGameDailyReward : BaseUIPage
         }, () =>
         {
         });
-        var tro = Singletion<TimeReckonManager>.Instance.CreateTimeReckon(gameobject);
+        var closeReckon = Singletion<TimeReckonManager>.Instance.CreateTimeReckon(gameobject);
         // Closing at 1 s comes after the last icon (about 0.45 s) and its 0.2 s flight have ended.
-        tro.StartTimerForSecond(1, () =>
+        closeReckon.StartTimerForSecond(1, () =>
         {
             UIManager.Instance.ClosePage<UIGameDailyReward>();
             PlatformUtil.Instance().OnShowElect(Screen.width - 400, Screen.height / 2 - 200, 400, 400);
